@@ -54,12 +54,11 @@ public class MusicMixer : MonoBehaviour {
 		}
 		CharacterController player = track.GetComponent<CharacterController> ();
 
-		Vector3 trackSpeedVector = player.velocity;
-		trackSpeedVector = new Vector3 (trackSpeedVector.x, 0, player.velocity.z);
+		Vector3 trackSpeedVector = new Vector3 (player.velocity.x, 0, player.velocity.z);
 		float trackSpeed = trackSpeedVector.magnitude;
 		float height = 15+track.transform.position.y;
 		
-		float volRange = baseVolume + (float)Mathf.Pow((float)(trackSpeed/9),2);
+		float volRange = baseVolume + Mathf.Pow(trackSpeed/9,2);
 		float change = volumeDecay;
 		if(overallVolume < volRange){
 			change = volumeIncrease;
@@ -71,14 +70,11 @@ public class MusicMixer : MonoBehaviour {
 		
 		baseKick.volume = overallVolume * (7 - height)/5;
 		
-		float beatVolume = (overallVolume - baseVolume) * 2;
-		beat.volume = beatVolume;
+		beat.volume = (overallVolume - baseVolume) * 2;
 		
-		float sandyVolume = overallVolume * (5 - height)/5;
-		sandy.volume = sandyVolume;
+		sandy.volume = overallVolume * (5 - height)/5;
 
-		float tribalVolume = overallVolume * (height - 3)/5;
-		tribal.volume = tribalVolume;
+		tribal.volume = overallVolume * (height - 3)/5;
 				
 	}
 }
