@@ -54,21 +54,21 @@ public class LevelGenerator : MonoBehaviour {
 		clone.GetComponent<ChunkGenerator>().setSource(this);
 		ArrayList adjChunks = new ArrayList();
 
-		Vector2 temp = coord + new Vector2(0, 1);
-		if(positions.Contains(temp)){
-			adjChunks.Add(positions[temp]);
+		Vector2 adjCoord = coord + new Vector2(0, 1);
+		if(positions.Contains(adjCoord)){
+			adjChunks.Add(positions[adjCoord]);
 		}
-		temp = coord + new Vector2(0, -1);
-		if(positions.Contains(temp)){
-			adjChunks.Add(positions[temp]);
+		adjCoord = coord + new Vector2(0, -1);
+		if(positions.Contains(adjCoord)){
+			adjChunks.Add(positions[adjCoord]);
 		}
-		temp = coord + new Vector2(1, 0);
-		if(positions.Contains(temp)){
-			adjChunks.Add(positions[temp]);
+		adjCoord = coord + new Vector2(1, 0);
+		if(positions.Contains(adjCoord)){
+			adjChunks.Add(positions[adjCoord]);
 		}
-		temp = coord + new Vector2(-1, 0);
-		if(positions.Contains(temp)){
-			adjChunks.Add(positions[temp]);
+		adjCoord = coord + new Vector2(-1, 0);
+		if(positions.Contains(adjCoord)){
+			adjChunks.Add(positions[adjCoord]);
 		}
 
 		clone.GetComponent<ChunkGenerator>().generate(adjChunks);
